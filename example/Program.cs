@@ -80,7 +80,7 @@ public class Kiosk
         slide.name = clip;
         slide.videoClip = new VideoClip { name = clip };
         slide.boutonsName = buttons;
-        slide.boutons = buttons.Select(b => main.boutons.Find(b) == null ? Child(b, main.boutons.gameObject) : main.boutons.Find(b).gameObject).ToArray();
+        slide.boutons = buttons.Select(b => (main.boutons.Find(b) ?? Child(b, main.boutons.gameObject).transform).gameObject).ToArray();
         return slide;
     }
 
