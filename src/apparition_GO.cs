@@ -16,7 +16,6 @@ public class apparition_GO : MonoBehaviour
     public Vector3 FinalPosition;
 
     private bool m_bResizing = false;
-    private int scalingFramesLeft = 0;
     public void OnDisable()
     {
         Debug.Log("INITIALISATION ANIM à 0");
