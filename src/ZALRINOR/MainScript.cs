@@ -121,7 +121,7 @@ namespace ZALRINOR
                 // a direct child of boutons, or Find returns null and this throws.
                 for (int i = 0; i < slide.boutons.Length; i++)
                 {
-                    boutons.transform.Find(slide.boutonsName[i].ToString()).gameObject.SetActive(true);
+                    boutons.transform.Find(slide.boutonsName[i]).gameObject.SetActive(true);
                 }
             }
                 
@@ -161,7 +161,7 @@ namespace ZALRINOR
             yield return new WaitForSeconds(timer);
             for (int i = 0; i < slide.boutons.Length; i++)
             {
-                boutons.transform.Find(slide.boutonsName[i].ToString()).gameObject.SetActive(true);
+                boutons.transform.Find(slide.boutonsName[i]).gameObject.SetActive(true);
             }
         }
 
